@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class BackGroundScroller : MonoBehaviour {
+
+	public float scrollSpeed;
+	public float tileSizeZ;
+
+	private Vector3 startPosition;
+
+	void Start () {
+		startPosition = transform.position;
+	}
+	
+	void Update () {
+		// Wraps into [0, tileSizeZ): speed 2, tile 10, time 6 gives 2.
+		float newPosition = Mathf.Repeat(Time.time * scrollSpeed, tileSizeZ);
+		transform.position = startPosition + Vector3.forward * newPosition;
+	}
+}
