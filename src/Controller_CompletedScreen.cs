@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Facebook;
 using System;
 using System.Web.Services.Protocols;
 

@@ -136,9 +136,7 @@ public sealed class GameUtils
 	
 	public static int NumberOfBombs {
 		get {
-			// The getter ignores the stored count and always returns 77, so saves and logs record
-			// 77 whatever the setter was given.
-			return 77;
+			return numberOfBombs;
 		}
 		set {
 			if (debug)
@@ -519,6 +517,9 @@ public sealed class GameUtils
 	private static int[] Level9WaveDetails = { WAVE,WAVE,WAVE,WAVE,ASTEROID_MASSIVE,RIGHTSQUADRON,LEFTSQUADRON,WAVE,WAVE,WAVE,ASTEROID_MASSIVE,RIGHTSQUADRON,LEFTSQUADRON,WAVE,WAVE,WAVE,ASTEROID_MASSIVE,RIGHTSQUADRON,LEFTSQUADRON,WAVE,WAVE,ASTEROID_MASSIVE,WAVE,ASTEROID_MASSIVE,WAVE,WAVE,MIDDLESQUADRON,WAVE,WAVE,BOSS}; 
 	
 	// WEAPON STATE
+	// Boomerang is 0, the starting SelectedWeapon; the others are the weapons window's 1 to 6.
+	public enum Weapons { boomerang, normal, large, piercing, heatseeker, target_seeker, iSeek }
+
 	private static int maxNumWeapons = 6;
 	private static int weaponLevelEnabled = 0;
 	private static int selectedWeapon = 0;
@@ -534,8 +535,7 @@ public sealed class GameUtils
 	public static int WeaponLevelEnabled
 	{		
 		get {
-			// The getter always returns 6 regardless of the stored level.
-			return 6;
+			return weaponLevelEnabled;
 		}
 		set
 		{   if (value <= maxNumWeapons)

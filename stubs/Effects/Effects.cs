@@ -1,0 +1,83 @@
+// Stand-in for the asset-store effect scripts (EffectSettings, CollisionInfo, AnimateEffectScript, OwnerScript): no rendering, only what the game's scripts rely on.
+using System;
+using UnityEngine;
+
+public class CollisionInfo : EventArgs
+{
+    public RaycastHit Hit;
+}
+
+/// <summary>
+/// A projectile effect: flies towards Target (straight on without one) and, the first time its path
+/// enters a collider it did not start in, raises CollisionEnter and removes itself.
+/// </summary>
+public class EffectSettings : MonoBehaviour
+{
+    public GameObject Target;
+    public float MoveSpeed = 20f;
+    public float MoveDistance = 40f;
+
+    public event EventHandler<CollisionInfo> CollisionEnter;
+
+    private Vector3 direction;
+    private float travelled;
+
+    void Start()
+    {
+        direction = transform.forward;
+    }
+
+    void Update()
+    {
+        Vector3 from = transform.position;
+        if (Target != null && (Target.transform.position - from).magnitude > 0.01f)
+            direction = (Target.transform.position - from).normalized;
+        Vector3 to = from + direction * MoveSpeed * Time.deltaTime;
+        RaycastHit hit;
+        if (Physics.Linecast(from, to, out hit))
+        {
+            transform.position = hit.point;
+            EventHandler<CollisionInfo> handler = CollisionEnter;
+            if (handler != null)
+                handler(this, new CollisionInfo { Hit = hit });
+            Destroy(gameObject);
+            return;
+        }
+        transform.position = to;
+        travelled += (to - from).magnitude;
+        if (travelled > MoveDistance)
+            Destroy(gameObject);
+    }
+}
+
+/// <summary>Plays XFrames x YFrames frames at _fps, from StartColor to EndColor.</summary>
+public class AnimateEffectScript : MonoBehaviour
+{
+    public Color StartColor = Color.white;
+    public Color EndColor = Color.white;
+    public Texture AnimatedTexture;
+    public int _fps = 30;
+    public int _uvTieX = 4;
+    public int _uvTieY = 4;
+    public bool DestroyOnComplete = true;
+
+    private float elapsed;
+
+    public int Frame { get; private set; }
+    public Color CurrentColor { get; private set; }
+
+    void Update()
+    {
+        int frames = Mathf.Clamp(_uvTieX * _uvTieY, 1, int.MaxValue);
+        elapsed += Time.deltaTime;
+        Frame = Mathf.Clamp((int)(elapsed * _fps), 0, frames);
+        CurrentColor = Color.Lerp(StartColor, EndColor, (float)Frame / frames);
+        if (Frame >= frames && DestroyOnComplete)
+            Destroy(gameObject);
+    }
+}
+
+public class OwnerScript : MonoBehaviour
+{
+    public GameObject Owner;
+}
