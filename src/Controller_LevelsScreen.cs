@@ -120,7 +120,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 // A level opens if the saved current level is already past it or the level before
                 // it is done. For example, with CurrentLevel 1 and level 1 not done, OMEGA stays
                 // locked.
-                if(GameUtils.CurrentLevel < 2 && !GameUtils.IsLevelCompleted(1))
+                if(GameUtils.CurrentLevel < 2 && !GameUtils.IsLevelCompleted(0))
                 {
                     SetMessage("Complete 'KORUS' First!");
                     showPopupMessage = true;
@@ -147,7 +147,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 }
                 else
                 {
-                    if(GameUtils.CurrentLevel < 3 && !GameUtils.IsLevelCompleted(2))
+                    if(GameUtils.CurrentLevel < 3 && !GameUtils.IsLevelCompleted(1))
                     {
                         SetMessage("Complete 'OMEGA' First!");
                         showPopupMessage = true;
@@ -173,7 +173,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 }
                 else
                 {
-                    if(GameUtils.CurrentLevel < 4 && !GameUtils.IsLevelCompleted(3))
+                    if(GameUtils.CurrentLevel < 4 && !GameUtils.IsLevelCompleted(2))
                     {
                         SetMessage("Complete 'ARETEMIS' First!");
                         showPopupMessage = true;
@@ -199,7 +199,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 }
                 else
                 {
-                    if(GameUtils.CurrentLevel < 5 && !GameUtils.IsLevelCompleted(4))
+                    if(GameUtils.CurrentLevel < 5 && !GameUtils.IsLevelCompleted(3))
                     {
                         SetMessage("Complete 'ODIN' First!");
                         showPopupMessage = true;
@@ -225,7 +225,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 }
                 else
                 {
-                    if(GameUtils.CurrentLevel < 6 && !GameUtils.IsLevelCompleted(5))
+                    if(GameUtils.CurrentLevel < 6 && !GameUtils.IsLevelCompleted(4))
                     {
                         SetMessage("Complete 'CERBERUS' First!");
                         showPopupMessage = true;
@@ -251,7 +251,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 }
                 else
                 {
-                    if(GameUtils.CurrentLevel < 7 && !GameUtils.IsLevelCompleted(6))
+                    if(GameUtils.CurrentLevel < 7 && !GameUtils.IsLevelCompleted(5))
                     {
                         SetMessage("Complete 'TITAN' First!");
                         showPopupMessage = true;
@@ -277,7 +277,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 }
                 else
                 {
-                    if(GameUtils.CurrentLevel < 8 && !GameUtils.IsLevelCompleted(7))
+                    if(GameUtils.CurrentLevel < 8 && !GameUtils.IsLevelCompleted(6))
                     {
                         SetMessage("Complete 'EUROPA' First!");
                         showPopupMessage = true;
@@ -303,7 +303,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 }
                 else
                 {
-                    if(GameUtils.CurrentLevel < 9 && !GameUtils.IsLevelCompleted(8))
+                    if(GameUtils.CurrentLevel < 9 && !GameUtils.IsLevelCompleted(7))
                     {
                         SetMessage("Complete 'SCION' First!");
                         showPopupMessage = true;
@@ -359,7 +359,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 {
                     img = IconPadlock;
                 }
-                else if(GameUtils.IsLevelCompleted(i + 1))
+                else if(GameUtils.IsLevelCompleted(i))
                 {
                     img = IconGreenTick;
                 }
@@ -369,7 +369,7 @@ public class Controller_LevelsScreen : MonoBehaviour {
                 }
 
             }
-            else if(GameUtils.IsLevelCompleted(i + 1))
+            else if(GameUtils.IsLevelCompleted(i))
             {
                 img = IconGreenTick;
             }

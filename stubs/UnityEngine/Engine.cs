@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public static string SceneName { get; private set; }
         public static int SceneIndex { get; private set; }
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested { get; set; }
         public static string LastOpenedUrl { get; internal set; }
 
         /// <summary>What the last OnGUI pass drew, GUIText texts with it.</summary>
