@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts a fresh world: its own PlayerPrefs file, a web service address that refuses,
+/// no scene, no purchases; then it drives the host's scenes as a player would.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    static Action testScene;
+    readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
+        Environment.SetEnvironmentVariable("WEBSERVICE_URL", "http://127.0.0.1:9/TORBENIAWebInterface.asmx");
+        Scenes.Register();
+        if (testScene == null)
+            Engine.RegisterScene("Test", () => testScene());
+        testScene = () => { };
+        Engine.Reset();
+        Engine.SetScreen(720, 1280);
+        Unibiller_Reset();
+        Controller_MainGame.livesCount = 3;
+        GameUtils.LoadGameDetails();
+        GameUtils.InitialiseGame();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        File.Delete(prefsFile);
+    }
+
+    static void Unibiller_Reset()
+    {
+        typeof(Unibiller).GetMethod("Reset", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+    }
+
+    /// <summary>Loads a scene made of what the test builds.</summary>
+    protected void Scene(Action build)
+    {
+        testScene = build;
+        Engine.LoadScene("Test");
+    }
+
+    protected void Load(string scene)
+    {
+        Engine.LoadScene(scene);
+        Engine.Step();
+    }
+
+    protected void Click(string name, int nth = 0)
+    {
+        Engine.Click(name, nth);
+        Engine.Step();
+        Engine.Step();
+    }
+
+    protected void Wait(float seconds) { Engine.Run(seconds); }
+
+    protected static string[] Texts()
+    {
+        return Engine.Drawn.Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)).ToArray();
+    }
+
+    protected static bool Drew(string styleOrText)
+    {
+        return Engine.Drawn.Any(c => c.Style == styleOrText || c.Text == styleOrText || c.Texture == styleOrText);
+    }
+
+    protected static GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
+
+    protected static T Field<T>(object target, string name)
+    {
+        return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+    }
+
+    protected static object Call(object target, string method, params object[] args)
+    {
+        return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+    }
+
+    protected static T Script<T>() where T : Component
+    {
+        return Engine.SceneObjects().Select(g => g.GetComponent<T>()).First(c => c != null);
+    }
+}
