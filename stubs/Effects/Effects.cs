@@ -16,11 +16,13 @@ public class EffectSettings : MonoBehaviour
     public GameObject Target;
     public float MoveSpeed = 20f;
     public float MoveDistance = 40f;
+    public float RemoveAfterHit = 0.1f;
 
     public event EventHandler<CollisionInfo> CollisionEnter;
 
     private Vector3 direction;
     private float travelled;
+    private bool hit;
 
     void Start()
     {
@@ -29,18 +31,22 @@ public class EffectSettings : MonoBehaviour
 
     void Update()
     {
+        if (hit)
+            return;
         Vector3 from = transform.position;
         if (Target != null && (Target.transform.position - from).magnitude > 0.01f)
             direction = (Target.transform.position - from).normalized;
         Vector3 to = from + direction * MoveSpeed * Time.deltaTime;
-        RaycastHit hit;
-        if (Physics.Linecast(from, to, out hit))
+        RaycastHit info;
+        if (Physics.Linecast(from, to, out info))
         {
-            transform.position = hit.point;
+            // It stays at the point of impact a moment, where what it hit can feel it, then goes.
+            hit = true;
+            transform.position = info.point;
             EventHandler<CollisionInfo> handler = CollisionEnter;
             if (handler != null)
-                handler(this, new CollisionInfo { Hit = hit });
-            Destroy(gameObject);
+                handler(this, new CollisionInfo { Hit = info });
+            Destroy(gameObject, RemoveAfterHit);
             return;
         }
         transform.position = to;
