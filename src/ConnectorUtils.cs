@@ -12,7 +12,7 @@ using AssemblyCSharp.TORBENIAWebServices;
 /// </summary>
 public class ConnectorUtils {
 
-	private const string crendetialP = "ENCRYPTED_SERVICE_PASSWORD_PLACEHOLDER";
+	private const string crendetialP = "ct6YYn9S9jBIzI0lrXShxds2wt/QgNMPd5kfyiZHC8E=";
 
 	public string TestFunction()
 	{

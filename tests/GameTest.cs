@@ -32,7 +32,7 @@ public abstract class GameTest : IDisposable
         GameUtils.InitialiseGame();
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Engine.Reset();
         File.Delete(prefsFile);
