@@ -99,7 +99,7 @@ namespace UnityEngine
 
         static bool Clicked(DrawnControl c)
         {
-            if (Engine.clickName == null || (c.Style != Engine.clickName && c.Text != Engine.clickName))
+            if (Engine.clickName == null || (c.Style != Engine.clickName && (c.Text ?? string.Empty).Trim() != Engine.clickName.Trim()))
                 return false;
             if (clicksSeen++ != Engine.clickIndex)
                 return false;

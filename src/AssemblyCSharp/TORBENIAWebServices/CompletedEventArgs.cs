@@ -2,136 +2,60 @@ using System;
 using System.ComponentModel;
 namespace AssemblyCSharp.TORBENIAWebServices
 {
-    public class GetLeaderBoardCompletedEventArgs : AsyncCompletedEventArgs
+    /// <summary>
+    /// What a completed call of the web service hands its handler: the call's Result, or its error.
+    /// </summary>
+    public abstract class ResultCompletedEventArgs<T> : AsyncCompletedEventArgs
     {
         private readonly object[] results;
 
-        internal GetLeaderBoardCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
+        protected ResultCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
         {
             this.results = results;
         }
 
-        public string Result
+        public T Result
         {
             get
             {
                 this.RaiseExceptionIfNecessary();
-                return (string)this.results[0];
+                return (T)this.results[0];
             }
         }
     }
 
-    public class PostDeviceCompletedEventArgs : AsyncCompletedEventArgs
+    public class GetLeaderBoardCompletedEventArgs : ResultCompletedEventArgs<string>
     {
-        private readonly object[] results;
-
-        internal PostDeviceCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
-        {
-            this.results = results;
-        }
-
-        public int Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return (int)this.results[0];
-            }
-        }
+        internal GetLeaderBoardCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
     }
 
-    public class PostPlayerCompletedEventArgs : AsyncCompletedEventArgs
+    public class PostDeviceCompletedEventArgs : ResultCompletedEventArgs<int>
     {
-        private readonly object[] results;
-
-        internal PostPlayerCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
-        {
-            this.results = results;
-        }
-
-        public int Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return (int)this.results[0];
-            }
-        }
+        internal PostDeviceCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
     }
 
-    public class PostScoreCompletedEventArgs : AsyncCompletedEventArgs
+    public class PostPlayerCompletedEventArgs : ResultCompletedEventArgs<int>
     {
-        private readonly object[] results;
-
-        internal PostScoreCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
-        {
-            this.results = results;
-        }
-
-        public int Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return (int)this.results[0];
-            }
-        }
+        internal PostPlayerCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
     }
 
-    public class TestCompletedEventArgs : AsyncCompletedEventArgs
+    public class PostScoreCompletedEventArgs : ResultCompletedEventArgs<int>
     {
-        private readonly object[] results;
-
-        internal TestCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
-        {
-            this.results = results;
-        }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return (string)this.results[0];
-            }
-        }
+        internal PostScoreCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
     }
 
-    public class TestMethodDecCompletedEventArgs : AsyncCompletedEventArgs
+    public class TestCompletedEventArgs : ResultCompletedEventArgs<string>
     {
-        private readonly object[] results;
-
-        internal TestMethodDecCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
-        {
-            this.results = results;
-        }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return (string)this.results[0];
-            }
-        }
+        internal TestCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
     }
 
-    public class TestMethodEncCompletedEventArgs : AsyncCompletedEventArgs
+    public class TestMethodDecCompletedEventArgs : ResultCompletedEventArgs<string>
     {
-        private readonly object[] results;
+        internal TestMethodDecCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
+    }
 
-        internal TestMethodEncCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState)
-        {
-            this.results = results;
-        }
-
-        public string Result
-        {
-            get
-            {
-                this.RaiseExceptionIfNecessary();
-                return (string)this.results[0];
-            }
-        }
+    public class TestMethodEncCompletedEventArgs : ResultCompletedEventArgs<string>
+    {
+        internal TestMethodEncCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState) : base(results, exception, cancelled, userState) { }
     }
 }
