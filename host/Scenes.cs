@@ -10,8 +10,6 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class Scenes
 {
-    public static readonly string[] BuildOrder = { "Intro", "Splash", "About", "Levels", "Main", "Completed", "LevelPopup" };
-
     static bool registered;
 
     public static void Register()

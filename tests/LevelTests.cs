@@ -261,7 +261,7 @@ public class LevelTests : GameTest
         Assert.False(nearShip);
         Assert.False(asteroid);
         Assert.True(farShip);
-        Assert.Equal(15, massive.transform.GetChild(0).GetComponent<DestroyByContact_Asteroid_Massive>().livesValue);
+        Assert.Equal(15, massive.transform.Find("Asteroid_Massive").GetComponent<DestroyByContact_Asteroid_Massive>().livesValue);
         Assert.Equal(16f, boss.GetComponent<DestroyByContact_Boss>().livesValue);
         Assert.False(bomb);
     }

@@ -14,7 +14,7 @@ public class ScreenTests : GameTest
         Assert.Equal(5, GameUtils.CurrentLevel);
         Assert.NotNull(GameUtils.GetLevelDetails(8));
         Wait(1f);
-        Assert.InRange(GameObject.Find("PlayerShip").transform.eulerAngles.y, 19f, 21f);
+        Assert.InRange(GameObject.Find("PlayerShip").transform.rotation.eulerAngles.y, 19f, 21f);
     }
 
     [Theory]
@@ -145,7 +145,7 @@ public class ScreenTests : GameTest
         GameUtils.CurrentLevel = 9;
         Load("Completed");
         Wait(1f);
-        Assert.InRange(GameObject.Find("Trophy").transform.eulerAngles.y, 19f, 21f);
+        Assert.InRange(GameObject.Find("Trophy").transform.rotation.eulerAngles.y, 19f, 21f);
         Click("emailDisclaimerButton");
         Assert.Contains("Why do we collect your name & email address?", Texts());
         Click("disclaimerBackButton");

@@ -95,6 +95,7 @@ public static class Unibiller
     public static void initiatePurchase(string id, string developerPayload)
     {
         PurchasableItem item = Item(id);
+        errors.Clear();
         if (item == null)
         {
             errors.Add(UnibillError.UNIBILLER_UNKNOWN_ITEM);

@@ -479,7 +479,7 @@ namespace UnityEngine
             return g;
         }
 
-        /// <summary>Copies what Unity serialises: public or [SerializeField] fields of scripts, all fields of the engine's own components.</summary>
+        /// <summary>Copies what Unity serialises: the public fields of scripts, all fields of the engine's own components.</summary>
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             if (from is Behaviour)
@@ -487,7 +487,7 @@ namespace UnityEngine
             bool engineType = from.GetType().Assembly == typeof(Object).Assembly;
             for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (engineType || f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+                    if (engineType || f.IsPublic)
                         f.SetValue(to, Remap(f.GetValue(from), map));
         }
 

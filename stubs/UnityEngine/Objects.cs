@@ -171,11 +171,6 @@ namespace UnityEngine
         public AddComponentMenu(string menuName) { }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute
-    {
-    }
-
     public class MissingComponentException : Exception
     {
     }
@@ -239,15 +234,7 @@ namespace UnityEngine
             get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public int childCount { get { return children.Count; } }
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
@@ -270,8 +257,6 @@ namespace UnityEngine
         public Transform Find(string name) { return children.FirstOrDefault(c => c.name == name); }
 
         public Transform FindChild(string name) { return Find(name); }
-
-        public Transform GetChild(int index) { return children[index]; }
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }

@@ -71,14 +71,12 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
@@ -139,7 +137,7 @@ namespace UnityEngine
                     && Slab(start.z, d.z, min.z, max.z, ref enter, ref exit) && enter < best)
                 {
                     best = enter;
-                    hitInfo = new RaycastHit { collider = c, point = start + d * enter, distance = d.magnitude * enter };
+                    hitInfo = new RaycastHit { collider = c, point = start + d * enter };
                 }
             }
             return hitInfo.collider != null;

@@ -79,7 +79,6 @@ namespace UnityEngine
         /// <summary>The build the scripts were made for.</summary>
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static int loadedLevel { get { return Engine.SceneIndex; } }
-        public static string loadedLevelName { get { return Engine.SceneName; } }
 
         public static void LoadLevel(string name) { Engine.RequestLoad(name); }
         public static void LoadLevel(int index) { Engine.RequestLoad(Engine.SceneNameAt(index)); }
@@ -330,7 +329,6 @@ namespace UnityEngine
     /// <summary>Keeps its state; no sound.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f;
 
         public bool isPlaying { get; private set; }
