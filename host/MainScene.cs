@@ -139,6 +139,13 @@ public static partial class Scenes
         return Engine.Prefab(g);
     }
 
+    /// <summary>A hazard's mover: the level speeds it up from its startSpeed.</summary>
+    static void Mover(GameObject g, float speed)
+    {
+        Done_Mover mover = Add<Done_Mover>(g);
+        mover.speed = mover.startSpeed = speed;
+    }
+
     static GameObject Shot(string name, string tag, float speed)
     {
         GameObject g = Obj(name, tag);
@@ -196,8 +203,7 @@ public static partial class Scenes
     static GameObject Hazard(string name, string tag, GameObject explosion, GameObject playerExplosion, bool original)
     {
         GameObject g = Obj(name, tag);
-        Done_Mover mover = Add<Done_Mover>(g);
-        mover.speed = mover.startSpeed = -5f;
+        Mover(g, -5f);
         Add<Rigidbody>(g);
         Box(g, tag == "Asteroid_Large" ? new Vector3(2, 2, 2) : new Vector3(1, 1, 1), true);
         if (original)
@@ -219,10 +225,7 @@ public static partial class Scenes
         if (kind == 1)
             Add<EvasiveCurveManeuver>(g);
         else
-        {
-            Done_Mover mover = Add<Done_Mover>(g);
-            mover.speed = mover.startSpeed = -4f;
-        }
+            Mover(g, -4f);
         Add<Rigidbody>(g);
         Box(g, new Vector3(1, 1, 1), true);
         Add<AudioSource>(g);
@@ -254,8 +257,7 @@ public static partial class Scenes
     static GameObject MassiveAsteroid(GameObject explosion, GameObject playerExplosion)
     {
         GameObject parent = Obj("Asteroid_Massive_Parent");
-        Done_Mover mover = Add<Done_Mover>(parent);
-        mover.speed = mover.startSpeed = -2f;
+        Mover(parent, -2f);
         Add<Rigidbody>(parent);
         GameObject rock = Obj("Asteroid_Massive", "Asteroid_Massive", parent.transform);
         Box(rock, new Vector3(3, 3, 3), true);
@@ -292,8 +294,7 @@ public static partial class Scenes
     static GameObject Pickup(string name, string tag)
     {
         GameObject g = Obj(name, tag);
-        Done_Mover mover = Add<Done_Mover>(g);
-        mover.speed = mover.startSpeed = -3f;
+        Mover(g, -3f);
         Add<Rigidbody>(g);
         Add<AudioSource>(g);
         Box(g, new Vector3(1, 1, 1), true);
