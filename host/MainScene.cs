@@ -12,12 +12,17 @@ public static partial class Scenes
         SwipeMotion swipe = Add<SwipeMotion>(camera);
         swipe.minSwipeDistX = swipe.minSwipeDistY = 50;
 
-        Add<Renderer>(Obj("Background", null, null, new Vector3(0, -10, 10)));
-        Add<BackGroundScroller>(GameObject.Find("Background")).tileSizeZ = 30;
-        Add<Renderer>(Obj("Background_Tile", null, null, new Vector3(0, -10, 40)));
+        // It scrolls toward the player from z 10 to -20, then wraps; the tile above it fills the view meanwhile.
+        GameObject background = Obj("Background", null, null, new Vector3(0, -10, -20));
+        Add<Renderer>(background);
+        BackGroundScroller scroller = Add<BackGroundScroller>(background);
+        scroller.scrollSpeed = -0.25f;
+        scroller.tileSizeZ = 30;
+        Add<Renderer>(Obj("Background_Tile", null, background.transform, new Vector3(0, 0, scroller.tileSizeZ)));
 
-        GameObject boundary = Obj("Boundary", "Boundary", null, new Vector3(0, 0, 8));
-        Box(boundary, new Vector3(24, 20, 46), true);
+        // The camera's view (z -5..15) with a small margin, stretched out to the spawn points and the bosses' guns.
+        GameObject boundary = Obj("Boundary", "Boundary", null, new Vector3(0, 0, 13));
+        Box(boundary, new Vector3(17, 20, 36.4f), true);
         Add<Done_DestroyByBoundary>(boundary);
 
         LazyLoad lazy = Add<LazyLoad>(Obj("LazyLoad"));
@@ -37,7 +42,8 @@ public static partial class Scenes
         game.startWait = 0.5f;
         game.waveWait = 1f;
         game.nextLevelWait = 2f;
-        GameObject gameOverText = Obj("GameOverText", null, null, new Vector3(0, 0, 8));
+        // The Game Over buttons sit fontSize * 8 pixels below its screen point.
+        GameObject gameOverText = Obj("GameOverText", null, null, new Vector3(0, 0, 2));
         game.gameOverText = Add<GUIText>(gameOverText);
         game.weaponImages = Placeholders<Texture2D>("weaponImages", 7);
         game.powerupImages = Placeholders<Texture2D>("powerupImages", 1);
@@ -51,7 +57,7 @@ public static partial class Scenes
         };
 
         GameObject missile = Missile(explosion, playerExplosion);
-        GameObject bigShot = BigShot(explosion, playerExplosion);
+        GameObject bigShot = BigShot(explosion, playerExplosion, -4f);
         game.enemyShips = new[]
         {
             EnemyShip("Enemy_Ship_1", enemyBolt, explosion, playerExplosion, 0),
@@ -68,9 +74,10 @@ public static partial class Scenes
             Squadron("MiddleSquadron", enemyBolt, explosion, playerExplosion)
         };
 
-        GameObject weaponPowerup = Pickup("Powerup_Weapon", "Powerup_Weapon");
+        // The weapon power-up is turned toward the player when it spawns; the bomb falls straight down.
+        GameObject weaponPowerup = Pickup("Powerup_Weapon", "Powerup_Weapon", 3f);
         Add<DestroyByContact_PowerUp>(weaponPowerup);
-        GameObject bombPickup = Pickup("Powerup_Bomb", "Powerup_Bomb");
+        GameObject bombPickup = Pickup("Powerup_Bomb", "Powerup_Bomb", -3f);
         Add<DestroyByContact_Bomb>(bombPickup);
         game.powerups = new[] { weaponPowerup, null, bombPickup };
 
@@ -79,7 +86,7 @@ public static partial class Scenes
         {
             Boss1(enemyBolt, missile, explosion, playerExplosion),
             Boss2(enemyBolt, missile, laser, explosion, playerExplosion),
-            Boss3(enemyBolt, missile, bigShot, explosion, playerExplosion)
+            Boss3(enemyBolt, missile, BigShot(explosion, playerExplosion, 4f), explosion, playerExplosion)
         };
         game.bosses = new GameObject[9];
         for (int i = 0; i < game.bosses.Length; i++)
@@ -90,7 +97,10 @@ public static partial class Scenes
     {
         GameObject ship = Obj("Player", "Player");
         Controller_Player player = Add<Controller_Player>(ship);
-        Add<Rigidbody>(ship);
+        // Drag stops the ship soon after the finger lifts; the mass keeps a push short.
+        Rigidbody body = Add<Rigidbody>(ship);
+        body.mass = 20f;
+        body.drag = 10f;
         Box(ship, new Vector3(1, 1, 1), true);
         Add<AudioSource>(ship);
         player.speed = 0.5f;
@@ -177,11 +187,12 @@ public static partial class Scenes
         return Engine.Prefab(g);
     }
 
-    static GameObject BigShot(GameObject explosion, GameObject playerExplosion)
+    /// <summary>Boss_3 fires it turned round, so its copy flies forward; Enemy_Ship_4's flies backward.</summary>
+    static GameObject BigShot(GameObject explosion, GameObject playerExplosion, float speed)
     {
         GameObject g = Obj("Enemy_Big_Shot", "Enemy_Bolt");
         Done_Mover_Big_Enemy_Shot shot = Add<Done_Mover_Big_Enemy_Shot>(g);
-        shot.speed = -4f;
+        shot.speed = speed;
         shot.secondsUntillDestroy = 1.5f;
         GameObject small = Shot("Enemy_Small_Shot", "Enemy_Bolt", 8f);
         Hurts(small, explosion, playerExplosion, 0);
@@ -291,10 +302,10 @@ public static partial class Scenes
         return Engine.Prefab(squadron);
     }
 
-    static GameObject Pickup(string name, string tag)
+    static GameObject Pickup(string name, string tag, float speed)
     {
         GameObject g = Obj(name, tag);
-        Mover(g, -3f);
+        Mover(g, speed);
         Add<Rigidbody>(g);
         Add<AudioSource>(g);
         Box(g, new Vector3(1, 1, 1), true);

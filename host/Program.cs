@@ -19,7 +19,7 @@ public static class Program
         return 0;
     }
 
-    /// <summary>wait SECONDS, click NAME, type N TEXT, touch DX DY SECONDS, key Escape, tap OBJECT, load SCENE, screen, quit.</summary>
+    /// <summary>wait SECONDS, click NAME [N], type N TEXT, touch DX DY SECONDS, key Escape, tap OBJECT, load SCENE, screen, quit.</summary>
     public static void Execute(string line)
     {
         string[] words = line.Trim().Split(new[] { ' ' }, 2);
@@ -32,7 +32,12 @@ public static class Program
                 Engine.Run(Number(rest));
                 return;
             case "click":
-                Engine.Click(rest);
+                // click NAME N takes the N-th control of that name, unless a control is named the whole of it.
+                int cut = rest.LastIndexOf(' '), nth;
+                if (cut > 0 && int.TryParse(rest.Substring(cut + 1), out nth) && !Engine.Drawn.Any(c => c.Style == rest || (c.Text ?? string.Empty).Trim() == rest))
+                    Engine.Click(rest.Substring(0, cut).TrimEnd(), nth - 1);
+                else
+                    Engine.Click(rest);
                 break;
             case "type":
                 string[] typed = rest.Split(new[] { ' ' }, 2);

@@ -1053,7 +1053,7 @@ public class Controller_MainGame : MonoBehaviour
             GameObject hazard = powerups[index];
             Vector3 spawnPosition = new Vector3 (UnityEngine.Random.Range (-spawnValues.x, spawnValues.x), spawnValues.y, spawnValues.z-5);
             Quaternion spawnRotation = Quaternion.identity;
-            Instantiate (hazard, spawnPosition, spawnRotation);
+            hazard = Instantiate (hazard, spawnPosition, spawnRotation) as GameObject;
             GameObject playerObj = GameObject.Find("Player");
             if(playerObj != null)
             {

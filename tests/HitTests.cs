@@ -80,7 +80,7 @@ public class HitTests : GameTest
         Play();
         GameUtils.WeaponLevelEnabled = 2;
         GameUtils.NumberOfBombs = 0;
-        Place(game.powerups[0], player.transform.position + new Vector3(0, 0, 1));
+        Place(game.powerups[0], player.transform.position + new Vector3(0, 0, -1));
         Place(game.powerups[2], player.transform.position + new Vector3(0, 0, 1));
         Wait(0.5f);
         Assert.Equal(3, GameUtils.WeaponLevelEnabled);

@@ -85,7 +85,8 @@ public class LevelTests : GameTest
         Assert.InRange(Vector3.Distance(new Vector3(8.5f, 0, 9), GameObject.Find("LeftSquadron(Clone)").transform.position), 0, 0.3f);
         Assert.InRange(Vector3.Distance(new Vector3(-10.5f, 0, 9), GameObject.Find("RightSquadron(Clone)").transform.position), 0, 0.3f);
         Assert.InRange(Vector3.Distance(new Vector3(-1, 0, 10), GameObject.Find("MiddleSquadron(Clone)").transform.position), 0, 0.3f);
-        Assert.Equal(9, GameObject.FindGameObjectsWithTag("Enemy_Ship").Length);
+        // The outer ships of the side squadrons have left the view, and with it the boundary.
+        Assert.Equal(6, GameObject.FindGameObjectsWithTag("Enemy_Ship").Length);
     }
 
     [Fact]
@@ -183,6 +184,45 @@ public class LevelTests : GameTest
         Assert.NotEmpty(Tagged("Bolt"));
         // Clamped to xMax 6 each fixed step, then moved by one step's velocity.
         Assert.InRange(player.transform.position.x, 6f, 6f + 3000f / 28 * 0.5f * 0.02f);
+    }
+
+    [Fact]
+    public void TheShipStopsSoonAfterTheFingerLiftsAndAPushKnocksItBackAShortWay()
+    {
+        Play(1);
+        Quiet();
+        GameObject player = GameObject.Find("Player");
+        player.transform.position = Vector3.zero;
+        Engine.Touch(300, 150, 1f);
+        Wait(1.3f);
+        Vector3 stopped = player.transform.position;
+        Wait(1f);
+        Assert.InRange(Vector3.Distance(stopped, player.transform.position), 0f, 0.01f);
+        Assert.InRange(stopped.x, 1f, 6f);
+        Assert.InRange(stopped.z, 0.5f, 8f);
+
+        Place(game.specialObjects[0], stopped + new Vector3(0, 0, 2));
+        Wait(1f);
+        Assert.InRange(stopped.z - player.transform.position.z, 0.3f, 2f);
+        Engine.Touch(-300, 0, 1f);
+        Wait(1.3f);
+        Assert.True(player.transform.position.x < stopped.x - 1f);
+    }
+
+    [Fact]
+    public void TheWeaponPowerupHeadsForWhereThePlayerWasWhenItSpawned()
+    {
+        Play(1);
+        Quiet();
+        GameUtils.WeaponLevelEnabled = 0;
+        game.spawnValues = new Vector3(0, 0, 16);
+        Vector3 player = new Vector3(-5, 0, 0);
+        GameObject.Find("Player").transform.position = player;
+        game.StartCoroutine((IEnumerator)Call(game, "SpawnPowerUp", 0, Vector3.zero, Quaternion.identity));
+        GameObject powerup = GameObject.FindGameObjectWithTag("Powerup_Weapon");
+        Vector3 spawn = powerup.transform.position;
+        Wait(2f);
+        Assert.InRange(Vector3.Distance((powerup.transform.position - spawn).normalized, (player - spawn).normalized), 0f, 0.02f);
     }
 
     [Theory]

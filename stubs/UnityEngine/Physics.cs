@@ -9,6 +9,8 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float mass = 1f;
+        /// <summary>Linear drag: each fixed step keeps 1 - drag * step of the velocity.</summary>
+        public float drag;
         Vector3 force;
 
         public Vector3 position
@@ -30,7 +32,7 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
-            velocity = velocity + force / mass * dt;
+            velocity = (velocity + force / mass * dt) * Math.Max(0f, 1f - drag * dt);
             force = Vector3.zero;
             position = position + velocity * dt;
         }
