@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -326,24 +327,25 @@ public static partial class Scenes
         return g;
     }
 
-    static Transform Spawn(GameObject boss, string name, float x)
+    /// <summary>A boss's weapon, whatever its type: shots, missiles, rates, and a gun at each named spawn point along its front.</summary>
+    static T BossWeapon<T>(GameObject boss, GameObject shot, GameObject missile, float fireRate, params string[] guns) where T : Component, new()
     {
-        return Obj(name, null, boss.transform, new Vector3(x, 0, -1.5f)).transform;
+        T weapon = Add<T>(boss);
+        Action<string, object> set = (field, value) => typeof(T).GetField(field).SetValue(weapon, value);
+        set("shot", shot);
+        set("missile", missile);
+        set("fireRate", fireRate);
+        set("delay", 1f);
+        string[] places = { "Left", "InnerLeft", "Middle", "InnerRight", "Right" };
+        foreach (string gun in guns)
+            set("shotSpawn" + gun, Obj("ShotSpawn" + gun, null, boss.transform, new Vector3(Array.IndexOf(places, gun) - 2, 0, -1.5f)).transform);
+        return weapon;
     }
 
     static GameObject Boss1(GameObject shot, GameObject missile, GameObject explosion, GameObject playerExplosion)
     {
         GameObject g = BossBody("Boss_1", explosion, playerExplosion);
-        WeaponController_Boss_1 weapon = Add<WeaponController_Boss_1>(g);
-        weapon.shot = shot;
-        weapon.missile = missile;
-        weapon.shotSpawnLeft = Spawn(g, "ShotSpawnLeft", -2);
-        weapon.shotSpawnInnerLeft = Spawn(g, "ShotSpawnInnerLeft", -1);
-        weapon.shotSpawnMiddle = Spawn(g, "ShotSpawnMiddle", 0);
-        weapon.shotSpawnInnerRight = Spawn(g, "ShotSpawnInnerRight", 1);
-        weapon.shotSpawnRight = Spawn(g, "ShotSpawnRight", 2);
-        weapon.fireRate = 1.5f;
-        weapon.delay = 1f;
+        BossWeapon<WeaponController_Boss_1>(g, shot, missile, 1.5f, "Left", "InnerLeft", "Middle", "InnerRight", "Right");
         Add<Done_Mover_Boss>(g).speed = -2f;
         return Engine.Prefab(g);
     }
@@ -351,17 +353,10 @@ public static partial class Scenes
     static GameObject Boss2(GameObject shot, GameObject missile, GameObject laser, GameObject explosion, GameObject playerExplosion)
     {
         GameObject g = BossBody("Boss_2", explosion, playerExplosion);
-        WeaponController_Boss_2 weapon = Add<WeaponController_Boss_2>(g);
-        weapon.shot = shot;
-        weapon.missile = missile;
+        WeaponController_Boss_2 weapon = BossWeapon<WeaponController_Boss_2>(g, shot, missile, 2f, "Left", "Middle", "Right");
         weapon.laser = laser;
-        weapon.shotSpawnLeft = Spawn(g, "ShotSpawnLeft", -2);
-        weapon.shotSpawnMiddle = Spawn(g, "ShotSpawnMiddle", 0);
-        weapon.shotSpawnRight = Spawn(g, "ShotSpawnRight", 2);
         weapon.hitExplosion = explosion;
         weapon.playerExplosion = playerExplosion;
-        weapon.fireRate = 2f;
-        weapon.delay = 1f;
         Done_EvasiveManeuver_Boss maneuver = Add<Done_EvasiveManeuver_Boss>(g);
         maneuver.boundary = new Done_Boundary { xMin = -5, xMax = 5, zMin = 8, zMax = 16 };
         maneuver.tilt = 1f;
@@ -378,15 +373,7 @@ public static partial class Scenes
     static GameObject Boss3(GameObject shot, GameObject missile, GameObject bigShot, GameObject explosion, GameObject playerExplosion)
     {
         GameObject g = BossBody("Boss_3", explosion, playerExplosion);
-        WeaponController_Boss_3 weapon = Add<WeaponController_Boss_3>(g);
-        weapon.shot = shot;
-        weapon.missile = missile;
-        weapon.bigShot = bigShot;
-        weapon.shotSpawnLeft = Spawn(g, "ShotSpawnLeft", -2);
-        weapon.shotSpawnMiddle = Spawn(g, "ShotSpawnMiddle", 0);
-        weapon.shotSpawnRight = Spawn(g, "ShotSpawnRight", 2);
-        weapon.fireRate = 1.5f;
-        weapon.delay = 1f;
+        BossWeapon<WeaponController_Boss_3>(g, shot, missile, 1.5f, "Left", "Middle", "Right").bigShot = bigShot;
         Add<Done_Mover_Boss>(g).speed = -2f;
 
         GameObject shield = Obj("Shield", null, g.transform);

@@ -13,7 +13,6 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-    static Action testScene;
     readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 
     protected GameTest()
@@ -21,12 +20,9 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
         Environment.SetEnvironmentVariable("WEBSERVICE_URL", "http://127.0.0.1:9/TORBENIAWebInterface.asmx");
         Scenes.Register();
-        if (testScene == null)
-            Engine.RegisterScene("Test", () => testScene());
-        testScene = () => { };
         Engine.Reset();
         Engine.SetScreen(720, 1280);
-        Unibiller_Reset();
+        Unibiller.Reset();
         Controller_MainGame.livesCount = 3;
         GameUtils.LoadGameDetails();
         GameUtils.InitialiseGame();
@@ -36,18 +32,6 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         File.Delete(prefsFile);
-    }
-
-    static void Unibiller_Reset()
-    {
-        typeof(Unibiller).GetMethod("Reset", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-    }
-
-    /// <summary>Loads a scene made of what the test builds.</summary>
-    protected void Scene(Action build)
-    {
-        testScene = build;
-        Engine.LoadScene("Test");
     }
 
     protected void Load(string scene)
@@ -64,6 +48,17 @@ public abstract class GameTest : IDisposable
     }
 
     protected void Wait(float seconds) { Engine.Run(seconds); }
+
+    /// <summary>What the scripts print to the console while the action runs.</summary>
+    protected static string Printed(Action action)
+    {
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
 
     protected static string[] Texts()
     {

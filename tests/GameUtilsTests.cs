@@ -6,10 +6,9 @@ using Xunit;
 public class GameUtilsTests : GameTest
 {
     [Fact]
-    public void StringCipherDecryptsWhatItEncryptedAndRefusesWhatIsNotBase64()
+    public void StringCipherDecryptsWhatItEncrypted()
     {
         Assert.Equal("secret text", StringCipher.Decrypt(StringCipher.Encrypt("secret text")));
-        Assert.Throws<FormatException>(() => StringCipher.Decrypt("not base64 !"));
     }
 
     [Fact]

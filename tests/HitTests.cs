@@ -1,5 +1,4 @@
 using System.Collections;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -40,6 +39,9 @@ public class HitTests : GameTest
         Assert.Empty(Tagged("Asteroid_Large"));
         Assert.Equal(3, Tagged("Asteroid").Length);
         Assert.Equal(40, GameUtils.CurrentLevelScore);
+        Assert.NotNull(GameObject.Find("explosion(Clone)"));
+        Wait(1f);
+        Assert.Null(GameObject.Find("explosion(Clone)"));
     }
 
     [Fact]
@@ -140,11 +142,16 @@ public class HitTests : GameTest
     }
 
     [Fact]
-    public void TheBigShotBurstsIntoTwelve()
+    public void Boss3sBigShotFliesAtThePlayerAndBurstsIntoTwelve()
     {
         Play();
-        Place(game.enemyShips[3].GetComponent<Done_WeaponController>().shot, new Vector3(0, 0, 14));
-        Wait(1.6f);
+        Place(game.bosses[2], new Vector3(0, 0, 14));
+        Wait(1.1f);
+        GameObject shot = GameObject.Find("Enemy_Big_Shot(Clone)");
+        float z = shot.transform.position.z;
+        Wait(0.5f);
+        Assert.True(shot.transform.position.z < z - 1f);
+        Wait(1f);
         Assert.Equal(12, GameObject.FindGameObjectsWithTag("Enemy_Bolt").Count(g => g.name == "Enemy_Small_Shot(Clone)"));
     }
 
@@ -159,7 +166,9 @@ public class HitTests : GameTest
         int shots = Tagged("Enemy_Bolt").Length;
         // Boss 1 fires three shots or two missiles; boss 2 two shots and its laser.
         Assert.InRange(shots, 5, 6);
-        Assert.Single(Engine.SceneObjects().Where(g => g.name == "Laser(Clone)"));
+        // Boss 1 fires from its own guns around x -4, not from the prefab's around 0.
+        Assert.Contains(Tagged("Enemy_Bolt"), g => g.transform.position.x < -2.5f);
+        Assert.Single(Engine.SceneObjects(), g => g.name == "Laser(Clone)");
         Wait(6f);
         Assert.True(boss1.GetComponent<Rigidbody>().velocity.z > 0);
         Assert.InRange(boss2.transform.position.z, 8f, 16.1f);
@@ -202,19 +211,15 @@ public class HitTests : GameTest
     public void ASwipePrintsItsDirection()
     {
         Play();
-        StringWriter output = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(output);
-        try
+        string printed = Printed(() =>
         {
             Engine.Touch(0, 200, 0.3f);
             Engine.Touch(-200, 0, 0.3f);
             while (Engine.TouchPending)
                 Engine.Step();
-        }
-        finally { System.Console.SetOut(console); }
-        Assert.Contains("UP Swipe", output.ToString());
-        Assert.Contains("LEFT Swipe", output.ToString());
+        });
+        Assert.Contains("UP Swipe", printed);
+        Assert.Contains("LEFT Swipe", printed);
     }
 
     [Theory]

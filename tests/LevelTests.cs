@@ -65,6 +65,15 @@ public class LevelTests : GameTest
         Engine.Step();
     }
 
+    GameObject QuietLevelWithThePlayerAtTheCentre()
+    {
+        Play(1);
+        Quiet();
+        GameObject player = GameObject.Find("Player");
+        player.transform.position = Vector3.zero;
+        return player;
+    }
+
     /// <summary>A copy of one of the scene's prefabs, placed and standing still.</summary>
     static GameObject Place(GameObject prefab, Vector3 at)
     {
@@ -102,6 +111,8 @@ public class LevelTests : GameTest
         Call(game, "StartNextLevel");
         Engine.Step();
         Assert.Contains("Level 2 Completed!", Texts());
+        Assert.Contains(Texts(), t => t.StartsWith("To continue playing the game, purchase the Levels pack"));
+        Assert.Equal(0f, Time.timeScale);
         Assert.True(GameUtils.IsLevelCompleted(2));
         Click("homeButton");
         Assert.Equal("Splash", Engine.SceneName);
@@ -126,14 +137,50 @@ public class LevelTests : GameTest
         Assert.Contains("Tot: 700", Texts());
         Assert.True(Drew("playerLivesImage_2"));
 
+        GameObject rock = (GameObject)Object.Instantiate(game.hazardObjects[0], new Vector3(0, 0, 10), Quaternion.identity);
         Click("pauseButton");
-        float now = Time.time;
+        float now = Time.time, z = rock.transform.position.z;
         Wait(1f);
         Assert.Equal(now, Time.time);
+        Assert.Equal(z, rock.transform.position.z);
         Assert.False(game.GetComponent<AudioSource>().isPlaying);
         Click("playButton");
         Wait(0.5f);
         Assert.True(Time.time > now);
+        float speed = rock.GetComponent<Done_Mover>().speed;
+        Assert.InRange(rock.transform.position.z - z, 0.55f * speed, 0.45f * speed);
+    }
+
+    [Fact]
+    public void WhatLeavesTheViewIsRemovedButThePlayer()
+    {
+        GameObject player = QuietLevelWithThePlayerAtTheCentre();
+        Engine.Step();
+        player.transform.position = new Vector3(0, 0, -20);
+        game.StartCoroutine((IEnumerator)Call(game, "SpawnMiddleSquadron"));
+        Object.Instantiate(game.enemyShips[1], Vector3.zero, Quaternion.identity);
+        Wait(3f);
+        Assert.Equal(4, Tagged("Enemy_Ship").Length);
+        Wait(8f);
+        Assert.Empty(Tagged("Enemy_Ship"));
+        Assert.True(player);
+    }
+
+    [Fact]
+    public void LazyLoadShowsItsObjectAfterTheDelayUnlessDisabledBefore()
+    {
+        Play(1);
+        LazyLoad lazy = Script<LazyLoad>();
+        Assert.False(lazy.GO.activeSelf);
+        Wait(0.4f);
+        Assert.True(lazy.GO.activeSelf);
+
+        lazy.gameObject.SetActive(false);
+        lazy.gameObject.SetActive(true);
+        Wait(0.1f);
+        lazy.gameObject.SetActive(false);
+        Wait(0.5f);
+        Assert.False(lazy.GO.activeSelf);
     }
 
     [Fact]
@@ -172,10 +219,7 @@ public class LevelTests : GameTest
     [Fact]
     public void ATouchDragMovesAndTiltsTheShipInsideItsBoundaryAndFires()
     {
-        Play(1);
-        Quiet();
-        GameObject player = GameObject.Find("Player");
-        player.transform.position = Vector3.zero;
+        GameObject player = QuietLevelWithThePlayerAtTheCentre();
         GameUtils.SelectedWeapon = (int)GameUtils.Weapons.normal;
         Engine.Touch(3000, 0, 0.5f);
         for (int i = 0; i < 20; i++)
@@ -189,10 +233,7 @@ public class LevelTests : GameTest
     [Fact]
     public void TheShipStopsSoonAfterTheFingerLiftsAndAPushKnocksItBackAShortWay()
     {
-        Play(1);
-        Quiet();
-        GameObject player = GameObject.Find("Player");
-        player.transform.position = Vector3.zero;
+        GameObject player = QuietLevelWithThePlayerAtTheCentre();
         Engine.Touch(300, 150, 1f);
         Wait(1.3f);
         Vector3 stopped = player.transform.position;
@@ -235,9 +276,7 @@ public class LevelTests : GameTest
     [InlineData(GameUtils.Weapons.iSeek, "Projectile_iSeek(Clone)")]
     public void EachWeaponFiresItsShotAndItsHitsScore(GameUtils.Weapons weapon, string shot)
     {
-        Play(1);
-        Quiet();
-        GameObject.Find("Player").transform.position = Vector3.zero;
+        QuietLevelWithThePlayerAtTheCentre();
         GameObject enemy = Place(game.enemyShips[0], new Vector3(0, 0, 8));
         enemy.GetComponent<Done_WeaponController>().enabled = false;
         GameUtils.SelectedWeapon = (int)weapon;
@@ -254,10 +293,7 @@ public class LevelTests : GameTest
     [Fact]
     public void FindTargetTakesTheNearestAheadWithinRange()
     {
-        Play(1);
-        Quiet();
-        Controller_Player player = Script<Controller_Player>();
-        player.transform.position = Vector3.zero;
+        Controller_Player player = QuietLevelWithThePlayerAtTheCentre().GetComponent<Controller_Player>();
         Place(game.hazardObjects[0], new Vector3(0, 0, -2));
         Assert.Null(Call(player, "FindTarget"));
         GameObject far = Place(game.hazardObjects[0], new Vector3(0, 0, 12));
@@ -278,9 +314,7 @@ public class LevelTests : GameTest
     [Fact]
     public void ADroppedBombSpinsFallsAndStrikesWhatIsInItsRadius()
     {
-        Play(1);
-        Quiet();
-        Script<Controller_Player>().transform.position = Vector3.zero;
+        QuietLevelWithThePlayerAtTheCentre();
         GameUtils.DropTheBomb = true;
         Engine.Step();
         Engine.Step();

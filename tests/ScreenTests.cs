@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,6 +5,17 @@ using Xunit;
 /// <summary>The title, how-to-play, levels, completed and level pop-up screens, through the host's scenes.</summary>
 public class ScreenTests : GameTest
 {
+    [Fact]
+    public void IntroAsksForSplashAfterOneSecondAndNotBefore()
+    {
+        Load("Intro");
+        Wait(0.9f);
+        Assert.Equal("Intro", Engine.SceneName);
+        Wait(0.2f);
+        Assert.Equal("Splash", Engine.SceneName);
+        Assert.Equal(1, Application.loadedLevel);
+    }
+
     [Fact]
     public void SplashLoadsSavedProgressAndTurnsTheShip()
     {
@@ -182,14 +192,17 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
-    public void TheExceptionHandlerEchoesALaterErrorWithItsType()
+    public void TheExceptionHandlerEchoesErrorsAndExceptionsAndTheFramesGoOn()
     {
         Load("Splash");
-        StringWriter output = new StringWriter();
-        TextWriter console = System.Console.Out;
-        System.Console.SetOut(output);
-        try { Debug.LogError("boom"); }
-        finally { System.Console.SetOut(console); }
-        Assert.StartsWith("Error : boom", output.ToString());
+        Script<Controller_SplashScreen>().playerShip = null;
+        string printed = Printed(() =>
+        {
+            Debug.LogError("boom");
+            Click("buttonLevels");
+        });
+        Assert.StartsWith("Error : boom", printed);
+        Assert.Contains("Exception : NullReferenceException", printed);
+        Assert.Equal("Levels", Engine.SceneName);
     }
 }

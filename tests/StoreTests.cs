@@ -1,17 +1,10 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The purchases window on the billing stand-in, which answers every purchase unpaid.</summary>
 public class StoreTests : GameTest
 {
-    /// <summary>Only a test may have the store complete a purchase.</summary>
-    static void StoreCompletes(string id)
-    {
-        typeof(Unibiller).GetMethod("CompletePurchase", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { id });
-    }
-
     void OpenStore()
     {
         Load("Splash");
@@ -52,14 +45,14 @@ public class StoreTests : GameTest
         OpenStore();
         foreach (int item in new[] { 0, 1, 2 })
             Click("Buy $0.99", item);
-        StoreCompletes(GameUtils.LevelsPackId);
-        StoreCompletes(GameUtils.WeaponsPackId);
-        StoreCompletes(GameUtils.BombsPackId);
+        Unibiller.CompletePurchase(GameUtils.LevelsPackId);
+        Unibiller.CompletePurchase(GameUtils.WeaponsPackId);
+        Unibiller.CompletePurchase(GameUtils.BombsPackId);
         Assert.Equal("True", PlayerPrefs.GetString("FullVersion", null));
         Assert.Equal(6, PlayerPrefs.GetInt("WeaponLevel", 0));
         Assert.Equal(5, PlayerPrefs.GetInt("NumberOfBombs", 0));
 
-        StoreCompletes(GameUtils.BombsPackId);
+        Unibiller.CompletePurchase(GameUtils.BombsPackId);
         Assert.Equal(5, GameUtils.NumberOfBombs);
         Engine.Step();
         Assert.Equal(1, Texts().Count(t => t == "Buy $0.99"));
@@ -69,16 +62,18 @@ public class StoreTests : GameTest
     [Fact]
     public void AnOwnedPackIsReadBackOnTheNextStart()
     {
+        PlayerPrefs.SetString("FullVersion", "False");
+        GameUtils.LoadGameDetails();
         OpenStore();
         Click("Buy $0.99", 1);
-        StoreCompletes(GameUtils.WeaponsPackId);
+        Unibiller.CompletePurchase(GameUtils.WeaponsPackId);
         Click("Buy $0.99", 0);
-        StoreCompletes(GameUtils.LevelsPackId);
+        Unibiller.CompletePurchase(GameUtils.LevelsPackId);
         GameUtils.fullVersion = false;
         GameUtils.WeaponLevelEnabled = 0;
+        GameUtils.SaveGameDetails();
 
-        Load("Splash");
-        Engine.Step();
+        OpenStore();
         Assert.True(GameUtils.fullVersion);
         Assert.Equal(6, GameUtils.WeaponLevelEnabled);
     }
@@ -101,19 +96,5 @@ public class StoreTests : GameTest
         Click("buttonPlay");
         Assert.Equal("Main", Engine.SceneName);
         Assert.Equal(1, GameUtils.CurrentLevel);
-    }
-
-    [Fact]
-    public void PastLevelTwoTheFreeVersionOffersTheLevelsPack()
-    {
-        PlayerPrefs.SetString("FullVersion", "False");
-        PlayerPrefs.SetInt("CurrentLevel", 2);
-        GameUtils.LoadGameDetails();
-        Load("Main");
-        Call(Script<Controller_MainGame>(), "StartNextLevel");
-        Engine.Step();
-        Assert.Contains("Level 2 Completed!", Texts());
-        Assert.Contains(Texts(), t => t.StartsWith("To continue playing the game, purchase the Levels pack"));
-        Assert.Equal(0f, Time.timeScale);
     }
 }

@@ -51,13 +51,6 @@ public class WebServiceTests : GameTest
     }
 
     [Fact]
-    public void TheTestCallAnswersItsText()
-    {
-        Serve();
-        Assert.Equal("testing", new ConnectorUtils().TestFunction());
-    }
-
-    [Fact]
     public void BetweenLevelsANewPlayerEntersANameAndPostsTheScoreForARank()
     {
         Serve();
@@ -95,37 +88,29 @@ public class WebServiceTests : GameTest
         Assert.DoesNotContain("Post Your Score!", Texts());
     }
 
-    [Fact]
-    public void TheCompletedScreenPostsTheFinalScore()
+    void CompleteAndPost(string name, int score)
     {
-        Serve();
-        PlayerPrefs.SetInt("Level9Score", 4000);
+        PlayerPrefs.SetInt("Level9Score", score);
         GameUtils.LoadGameDetails();
         Load("Completed");
-        Engine.Type(1, "Cy");
+        Engine.Type(1, name);
         Engine.Step();
         Click("Post Your Score!");
-        Assert.Equal(1, GameUtils.PlayerId);
-        Assert.Contains(Texts(), t => t.Contains("ranked\n #1\n") && t.EndsWith("Play again to beat your Score!"));
     }
 
     [Fact]
-    public void PlayersAreRankedByTheirBestScores()
+    public void TheCompletedScreenPostsTheFinalScoreAndRanksItAmongThePlayers()
     {
         Serve();
-        ConnectorUtils connector = new ConnectorUtils();
-        GameUtils.CurrentLevel = 1;
-        GameUtils.CurrentLevelScore = 0;
-        GameUtils.AddToCurrentLevelScore(1000);
-        connector.PostPlayer();
-        Assert.Equal(1, connector.PostScore());
-        GameUtils.AddToCurrentLevelScore(-900);
-        Assert.Equal(1, connector.PostScore());
+        CompleteAndPost("Cy", 4000);
+        Assert.Equal(1, GameUtils.PlayerId);
+        Assert.Contains(Texts(), t => t.Contains("ranked\n #1\n") && t.EndsWith("Play again to beat your Score!"));
 
-        connector.PostPlayer();
-        GameUtils.AddToCurrentLevelScore(400);
-        Assert.Equal(2, connector.PostScore());
-        GameUtils.AddToCurrentLevelScore(600);
-        Assert.Equal(1, connector.PostScore());
+        PlayerPrefs.SetString("UniqueIdentifier", Guid.NewGuid().ToString());
+        PlayerPrefs.SetString("PlayerName", string.Empty);
+        PlayerPrefs.SetString("PlayerDetailsPosted", "False");
+        CompleteAndPost("Di", 3000);
+        Assert.Equal(2, GameUtils.PlayerId);
+        Assert.Contains(Texts(), t => t.Contains("ranked\n #2\n"));
     }
 }

@@ -56,11 +56,11 @@ public class EffectSettings : MonoBehaviour
     }
 }
 
-/// <summary>Plays XFrames x YFrames frames at _fps, from StartColor to EndColor.</summary>
+/// <summary>Plays _uvTieX x _uvTieY frames at _fps, then removes itself if DestroyOnComplete.</summary>
 public class AnimateEffectScript : MonoBehaviour
 {
-    public Color StartColor = Color.white;
-    public Color EndColor = Color.white;
+    public Color StartColor;
+    public Color EndColor;
     public Texture AnimatedTexture;
     public int _fps = 30;
     public int _uvTieX = 4;
@@ -69,16 +69,10 @@ public class AnimateEffectScript : MonoBehaviour
 
     private float elapsed;
 
-    public int Frame { get; private set; }
-    public Color CurrentColor { get; private set; }
-
     void Update()
     {
-        int frames = Mathf.Clamp(_uvTieX * _uvTieY, 1, int.MaxValue);
         elapsed += Time.deltaTime;
-        Frame = Mathf.Clamp((int)(elapsed * _fps), 0, frames);
-        CurrentColor = Color.Lerp(StartColor, EndColor, (float)Frame / frames);
-        if (Frame >= frames && DestroyOnComplete)
+        if (elapsed * _fps >= _uvTieX * _uvTieY && DestroyOnComplete)
             Destroy(gameObject);
     }
 }

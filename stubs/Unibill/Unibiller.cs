@@ -12,11 +12,11 @@ namespace Unibill.Demo
     }
 }
 
-public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, FAILED_TO_INITIALISE }
+public enum UnibillState { SUCCESS, FAILED_TO_INITIALISE }
 
 public enum UnibillError { UNIBILLER_MISSING_INVENTORY, UNIBILLER_INVALID_INVENTORY, UNIBILLER_UNKNOWN_ITEM, BILLER_PURCHASE_NOT_PAID }
 
-public enum PurchaseType { Consumable, NonConsumable, Subscription }
+public enum PurchaseType { Consumable, NonConsumable }
 
 public class PurchasableItem
 {

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 1f / 60f;
+        const float FrameTime = 1f / 60f;
 
         static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
@@ -29,7 +29,7 @@ namespace UnityEngine
         internal static int clickIndex, typedField;
 
         public static string SceneName { get; private set; }
-        public static int SceneIndex { get; private set; }
+        internal static int SceneIndex { get; private set; }
         public static bool QuitRequested { get; set; }
         public static string LastOpenedUrl { get; internal set; }
 

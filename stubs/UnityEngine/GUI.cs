@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperCenter, MiddleLeft, MiddleCenter }
 
     public class GUIStyle
     {
@@ -40,9 +40,6 @@ namespace UnityEngine
 
     public class GUIContent
     {
-        public string text;
-
-        public GUIContent(string text) { this.text = text; }
     }
 
     /// <summary>One control of an OnGUI pass.</summary>

@@ -13,8 +13,8 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float fixedDeltaTime { get { return 0.02f; } }
-        public static int frameCount { get; private set; }
+        internal static float fixedDeltaTime { get { return 0.02f; } }
+        internal static int frameCount { get; private set; }
 
         /// <summary>Scaled time, deltaTime and the waits stop at 0; realtimeSinceStartup does not.</summary>
         public static float timeScale
@@ -39,13 +39,12 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public struct Touch
     {
-        public int fingerId;
         public TouchPhase phase;
         public Vector2 position;
         public Vector2 deltaPosition;
@@ -66,9 +65,9 @@ namespace UnityEngine
         public static float GetAxis(string axisName) { return 0f; }
     }
 
-    public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
+    public enum RuntimePlatform { Android }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Assert, Log, Exception }
 
     public static class Application
     {
@@ -130,7 +129,7 @@ namespace UnityEngine
     /// <summary>An orthographic camera looking along its forward.</summary>
     public class Camera : Behaviour
     {
-        public float orthographicSize = 10f;
+        float orthographicSize = 10f;
 
         public static Camera main
         {
@@ -233,9 +232,9 @@ namespace UnityEngine
         }
     }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum DeviceType { Desktop }
 
-    public enum NPOTSupport { None, Restricted, Full }
+    public enum NPOTSupport { None }
 
     /// <summary>This machine where it can tell; plain values for what a machine without a GPU lacks.</summary>
     public static class SystemInfo
