@@ -13,11 +13,10 @@ public static partial class Scenes
         SwipeMotion swipe = Add<SwipeMotion>(camera);
         swipe.minSwipeDistX = swipe.minSwipeDistY = 50;
 
-        // It scrolls toward the player from z 10 to -20, then wraps; the tile above it fills the view meanwhile.
+        // The level scrolls it toward the player from z 10 to -20, then it wraps; the tile above it fills the view meanwhile.
         GameObject background = Obj("Background", null, null, new Vector3(0, -10, -20));
         Add<Renderer>(background);
         BackGroundScroller scroller = Add<BackGroundScroller>(background);
-        scroller.scrollSpeed = -0.25f;
         scroller.tileSizeZ = 30;
         Add<Renderer>(Obj("Background_Tile", null, background.transform, new Vector3(0, 0, scroller.tileSizeZ)));
 
