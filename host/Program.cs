@@ -34,7 +34,7 @@ public static class Program
             case "click":
                 // click NAME N takes the N-th control of that name, unless a control is named the whole of it.
                 int cut = rest.LastIndexOf(' '), nth;
-                if (cut > 0 && int.TryParse(rest.Substring(cut + 1), out nth) && !Engine.Drawn.Any(c => c.Style == rest || (c.Text ?? string.Empty).Trim() == rest))
+                if (cut > 0 && int.TryParse(rest.Substring(cut + 1), out nth) && !Engine.Drawn.Any(c => c.Matches(rest)))
                     Engine.Click(rest.Substring(0, cut).TrimEnd(), nth - 1);
                 else
                     Engine.Click(rest);

@@ -291,9 +291,14 @@ namespace UnityEngine
                 if (nowActive)
                     Wake(o);
                 else
-                    foreach (Behaviour b in o.components.OfType<Behaviour>().Where(b => b.awoken && b.enabled).ToList())
-                        Send(b, "OnDisable");
+                    SendOnDisable(o);
             }
+        }
+
+        static void SendOnDisable(GameObject g)
+        {
+            foreach (Behaviour b in g.components.OfType<Behaviour>().Where(b => b.awoken && b.enabled).ToList())
+                Send(b, "OnDisable");
         }
 
         static IEnumerable<GameObject> Hierarchy(GameObject g)
@@ -530,8 +535,7 @@ namespace UnityEngine
             }
             if (g.inScene && g.activeInHierarchy)
                 foreach (GameObject o in Hierarchy(g).ToList())
-                    foreach (Behaviour b in o.components.OfType<Behaviour>().Where(b => b.awoken && b.enabled).ToList())
-                        Send(b, "OnDisable");
+                    SendOnDisable(o);
             if (g.transform.parent != null)
                 g.transform.parent.children.Remove(g.transform);
             MarkDestroyed(g);

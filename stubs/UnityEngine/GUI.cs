@@ -48,6 +48,9 @@ namespace UnityEngine
         public string Kind, Style, Text, Texture;
         public Rect Rect;
 
+        /// <summary>Whether a click by this name reaches it: its style's name, or its text without its outer spaces.</summary>
+        public bool Matches(string name) { return Style == name || (Text ?? string.Empty).Trim() == name.Trim(); }
+
         public override string ToString()
         {
             return Kind + " " + (Style == string.Empty ? "-" : Style) + " \"" + (Text ?? string.Empty).Replace("\n", "\\n") + "\""
@@ -96,7 +99,7 @@ namespace UnityEngine
 
         static bool Clicked(DrawnControl c)
         {
-            if (Engine.clickName == null || (c.Style != Engine.clickName && (c.Text ?? string.Empty).Trim() != Engine.clickName.Trim()))
+            if (Engine.clickName == null || !c.Matches(Engine.clickName))
                 return false;
             if (clicksSeen++ != Engine.clickIndex)
                 return false;

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         string objectName = string.Empty;
         internal bool destroyed;
-        static int lastId;
-        internal readonly int id = ++lastId;
 
         public string name
         {
