@@ -35,7 +35,8 @@ public static partial class Scenes
         Controller_Player player = PlayerShip(bolt, explosion);
 
         Controller_MainGame game = Add<Controller_MainGame>(Obj("GameController", "GameController"));
-        Add<AudioSource>(game.gameObject);
+        // The level's music plays from the start, as its playOnAwake says.
+        Add<AudioSource>(game.gameObject).Play();
         game.spawnValues = new Vector3(6, 0, 16);
         game.hazardCount = 4;
         game.spawnWait = 0.5f;

@@ -105,7 +105,10 @@ public static partial class Scenes
             return new GUIStyle { name = name };
         if (type == typeof(Texture2D) || type == typeof(Texture))
             return new Texture2D(1, 1) { name = name };
-        if (type == typeof(Font) || type == typeof(Material) || type == typeof(AudioClip))
+        // A clip is a second of silence.
+        if (type == typeof(AudioClip))
+            return AudioClip.Create(name, 44100, 1, 44100, false);
+        if (type == typeof(Font) || type == typeof(Material))
         {
             UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
             asset.name = name;

@@ -144,11 +144,13 @@ public class Controller_CompletedScreen : MonoBehaviour {
 		//POST BUTTON
 		if(!scorePosted)
 		{
+			// Without a stored name, a press with a blank name field (empty or only spaces) does
+			// nothing, so no player is registered without a name.
 			if(GUI.Button(new Rect(guiUtils.ScreenWidthPercent(20), guiUtils.ScreenHeightPercent(83), 
-			                       guiUtils.ScreenWidthPercent(60), guiUtils.ScreenWidthPercent(10)), PostButtonText, buttonStyle)) 
+			                       guiUtils.ScreenWidthPercent(60), guiUtils.ScreenWidthPercent(10)), PostButtonText, buttonStyle)
+			   && (playerNameText.Trim() != string.Empty || !string.IsNullOrEmpty(GameUtils.PlayerName))) 
 			{	
-				// An empty field leaves the stored value untouched. A name of only spaces passes
-				// this check and is stored as an empty string after Trim.
+				// An empty field leaves the stored value untouched.
 				if(playerNameText != string.Empty)
 				{
 					 GameUtils.PlayerName = playerNameText.Trim();
@@ -179,9 +181,14 @@ public class Controller_CompletedScreen : MonoBehaviour {
 					
 					PostButtonText = "An error occurred posting your score. \n\nPlease check your internet connection,\n\n or try again later...";
 				}
+				catch(System.Net.WebException ex)
+				{
+					Debug.Log("Web Exception Caught: " + ex.Message + "\n" + ex.StackTrace);
+					PostButtonText = "An error occurred posting your score. \n\nPlease check your internet connection,\n\n or try again later...";
+				}
 
-				// Set after success or a SOAP error alike, so the button gives way to the result
-				// text and this screen cannot post twice.
+				// Set after success, a SOAP error or a network error alike, so the button gives way to
+				// the result text and this screen cannot post twice.
 				scorePosted = true;
 				
 				GameUtils.SaveGameDetails();

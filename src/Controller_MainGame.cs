@@ -55,7 +55,8 @@ public class Controller_MainGame : MonoBehaviour
 
     /// <summary>
     /// This is static, so it outlives Application.LoadLevel. Every path that reloads or leaves the
-    /// scene must set it back to 3 itself, as the Levels, Restart and next-level paths do.
+    /// scene must set it back to 3 itself, as the Levels, Restart, back-button, next-level and
+    /// end-of-game paths do.
     /// </summary>
     public static int livesCount = 3;
     public GUIStyle disclaimerBackButton;
@@ -223,6 +224,7 @@ public class Controller_MainGame : MonoBehaviour
         if(Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
 	        GameUtils.SaveGameDetails();
+            livesCount = 3;
             Application.LoadLevel("Levels");
         }            
 
@@ -281,7 +283,7 @@ public class Controller_MainGame : MonoBehaviour
         GUI.Label(new Rect(guiUtils.ScreenWidthPercent(50), guiUtils.ScreenHeightPercent(1), guiUtils.ScreenWidthPercent(25), guiUtils.ScreenWidthPercent(25)), "Tot: " + totalScore, scoreLabelStyle);
 
         // The toggle's value is read back every GUI pass. While it is on, the game stays frozen
-        // and the music paused until the play button clears it.
+        // and the music paused until the play button or the toggle clears it.
         pauseGame = GUI.Toggle(new Rect(guiUtils.ScreenWidthPercent(87), guiUtils.ScreenHeightPercent(1), guiUtils.ScreenWidthPercent(10), guiUtils.ScreenWidthPercent(10)), pauseGame, string.Empty, pauseButton);
         if (pauseGame)
         {
@@ -292,6 +294,10 @@ public class Controller_MainGame : MonoBehaviour
                 SetTimeScale(1);
                 pauseGame = false;
             }
+        }
+        else
+        {
+            GetComponent<AudioSource>().UnPause();
         }
 
         // bottom left - player lives
@@ -658,7 +664,10 @@ public class Controller_MainGame : MonoBehaviour
 
         if (!scorePosted)
         {
-            if (GUI.Button(new Rect(guiUtils.ScreenWidthPercent(20), spaceBetweenButtonAndText, guiUtils.ScreenWidthPercent(50), guiUtils.ScreenWidthPercent(12)), PostButtonText, emailButtonStyle))
+            // Without a stored name, a press with a blank name field does nothing, so no player is
+            // registered without a name.
+            if (GUI.Button(new Rect(guiUtils.ScreenWidthPercent(20), spaceBetweenButtonAndText, guiUtils.ScreenWidthPercent(50), guiUtils.ScreenWidthPercent(12)), PostButtonText, emailButtonStyle)
+                && (playerNameText.Trim() != string.Empty || !string.IsNullOrEmpty(GameUtils.PlayerName)))
             {
                 // An empty field leaves the stored name or email as it was. Only non-empty input
                 // is trimmed and stored.
@@ -688,6 +697,11 @@ public class Controller_MainGame : MonoBehaviour
                     Debug.Log("Soap Exception Caught: " + e.Message + "/n" + e.StackTrace);
                     PostButtonText = "An error occurred posting your score. \n\nPlease check your internet connection,\n\n or try again later...";
                 
+                }
+                catch(System.Net.WebException e)
+                {
+                    Debug.Log("Web Exception Caught: " + e.Message + "/n" + e.StackTrace);
+                    PostButtonText = "An error occurred posting your score. \n\nPlease check your internet connection,\n\n or try again later...";
                 }
                 // This is set whether or not the post succeeded, so the button is offered only
                 // once per window and the error text takes its place on failure.
@@ -775,6 +789,7 @@ public class Controller_MainGame : MonoBehaviour
             showLevel2Done = false;
             GameUtils.CurrentLevel++;
             GameUtils.SaveGameDetails();
+            livesCount = 3;
             SetTimeScale(1);
             Application.LoadLevel("Splash");
         }    
@@ -950,6 +965,7 @@ public class Controller_MainGame : MonoBehaviour
             GameUtils.SetCurrentLevelCompleted();
             GameUtils.GameCompleted = true;
             GameUtils.SaveGameDetails();
+            livesCount = 3;
             Application.LoadLevel("Completed");
         }
         else if(GameUtils.CurrentLevel >= 2 && !GameUtils.fullVersion)

@@ -441,10 +441,11 @@ public class Controller_Player : MonoBehaviour
                     GetComponent<Rigidbody>().rotation = Quaternion.Euler(0.0f, 0.0f, GetComponent<Rigidbody>().velocity.x * -tilt);
                     break;
 
+                case TouchPhase.Stationary:
                 case TouchPhase.Ended:
-                    // An empty quaternion initialiser gives all-zero components, not the identity
-                    // rotation.
-                    GetComponent<Rigidbody>().rotation = new Quaternion { };
+                    // A finger held still or lifted stops the ship where it is, level.
+                    GetComponent<Rigidbody>().velocity = Vector3.zero;
+                    GetComponent<Rigidbody>().rotation = Quaternion.identity;
                     break;
             }
         }

@@ -69,8 +69,10 @@ public class DestroyByContact_Asteroid_Massive : MonoBehaviour
             Instantiate(Resources.Load("Prefabs/done_explosion_take_hit"), transform.position, transform.rotation);
 
         }
-        else
+        else if (livesValue > 0)
         {
+            // Zeroed so that a second hit in the same physics step cannot blow it up again.
+            livesValue = 0;
             BlowUp();
         }
     }

@@ -27,7 +27,7 @@ public class DestroyByContact_Bomb : MonoBehaviour
         if (other.tag == "Player")
         {
             AudioSource audioSource = GetComponent<AudioSource>();
-            audioSource.Play();
+            AudioSource.PlayClipAtPoint(audioSource.clip, transform.position);
 
             GameUtils.NumberOfBombs++;
             Destroy(gameObject);

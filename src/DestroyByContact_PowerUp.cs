@@ -26,7 +26,7 @@ public class DestroyByContact_PowerUp : MonoBehaviour
 		if (other.tag == "Player")
 		{
 			AudioSource music = GetComponent<AudioSource>();
-			music.Play();
+			AudioSource.PlayClipAtPoint(music.clip, transform.position);
 
 			// Add 1 to weapon
 			GameUtils.WeaponLevelEnabled++;

@@ -59,7 +59,7 @@ public class Done_Mover_Rotator : MonoBehaviour
 
 				Instantiate (bombExplosion, transform.position, transform.rotation);
 
-				GetComponent<AudioSource>().Play();
+				AudioSource.PlayClipAtPoint(GetComponent<AudioSource>().clip, transform.position);
 
 				// Find all enemy ships and blow them up...
 				GameObject [] enemies = GameObject.FindGameObjectsWithTag ("Enemy_Ship");

@@ -89,6 +89,8 @@ public class HitTests : GameTest
         Assert.Equal(3, GameUtils.SelectedWeapon);
         Assert.Equal(1, GameUtils.NumberOfBombs);
         Assert.Empty(Tagged("Powerup_Weapon"));
+        // Each pickup's sound plays on after the pickup is gone.
+        Assert.Equal(2, Engine.SceneObjects().Count(g => g.name == "One shot audio" && g.GetComponent<AudioSource>().isPlaying));
     }
 
     [Fact]

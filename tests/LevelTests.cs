@@ -107,7 +107,9 @@ public class LevelTests : GameTest
         Engine.Step();
         Assert.Contains("LEVEL 1 COMPLETED !", Texts());
 
+        // Leaving the level by either end, the player keeps no lost life.
         Play(3, false);
+        Controller_MainGame.livesCount = 1;
         Call(game, "StartNextLevel");
         Engine.Step();
         Assert.Contains("Level 2 Completed!", Texts());
@@ -117,12 +119,15 @@ public class LevelTests : GameTest
         Click("homeButton");
         Assert.Equal("Splash", Engine.SceneName);
         Assert.Equal(4, PlayerPrefs.GetInt("CurrentLevel", 0));
+        Assert.Equal(3, Controller_MainGame.livesCount);
 
         Play(9);
+        Controller_MainGame.livesCount = 1;
         Call(game, "StartNextLevel");
         Engine.Step();
         Assert.Equal("Completed", Engine.SceneName);
         Assert.True(GameUtils.GameCompleted);
+        Assert.Equal(3, Controller_MainGame.livesCount);
     }
 
     [Fact]
@@ -147,8 +152,15 @@ public class LevelTests : GameTest
         Click("playButton");
         Wait(0.5f);
         Assert.True(Time.time > now);
+        Assert.True(game.GetComponent<AudioSource>().isPlaying);
         float speed = rock.GetComponent<Done_Mover>().speed;
         Assert.InRange(rock.transform.position.z - z, 0.55f * speed, 0.45f * speed);
+
+        // The back button leaves for the Levels screen, and the next level starts with all lives.
+        Engine.Key(KeyCode.Escape);
+        Wait(0.05f);
+        Assert.Equal("Levels", Engine.SceneName);
+        Assert.Equal(3, Controller_MainGame.livesCount);
     }
 
     [Fact]
@@ -228,6 +240,10 @@ public class LevelTests : GameTest
         Assert.NotEmpty(Tagged("Bolt"));
         // Clamped to xMax 6 each fixed step, then moved by one step's velocity.
         Assert.InRange(player.transform.position.x, 6f, 6f + 3000f / 28 * 0.5f * 0.02f);
+        // Once the finger lifts, the ship stays there, level.
+        Wait(1f);
+        Assert.InRange(player.transform.position.x, 6f, 6f + 3000f / 28 * 0.5f * 0.02f);
+        Assert.Equal(Quaternion.identity, player.transform.rotation);
     }
 
     [Fact]
@@ -338,5 +354,6 @@ public class LevelTests : GameTest
         Assert.Equal(15, massive.transform.Find("Asteroid_Massive").GetComponent<DestroyByContact_Asteroid_Massive>().livesValue);
         Assert.Equal(16f, boss.GetComponent<DestroyByContact_Boss>().livesValue);
         Assert.False(bomb);
+        Assert.True(GameObject.Find("One shot audio").GetComponent<AudioSource>().isPlaying);
     }
 }

@@ -160,6 +160,12 @@ public class ScreenTests : GameTest
         Assert.Contains("Why do we collect your name & email address?", Texts());
         Click("disclaimerBackButton");
         Assert.DoesNotContain("Why do we collect your name & email address?", Texts());
+        // No service answers here: the post shows the error instead of the button.
+        Engine.Type(1, "Ann");
+        Engine.Step();
+        Click("Post Your Score!");
+        Assert.Contains(Texts(), t => t.StartsWith("An error occurred posting your score."));
+        Assert.DoesNotContain("Post Your Score!", Texts());
         Click("homeButtonGS");
         Assert.Equal("Splash", Engine.SceneName);
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel", 0));

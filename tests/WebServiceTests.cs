@@ -59,6 +59,11 @@ public class WebServiceTests : GameTest
         Click("emailDisclaimerButton");
         Assert.Contains("Why do we collect your name & email address?", Texts());
         Click("disclaimerBackButton");
+        Engine.Type(1, "   ");
+        Engine.Step();
+        Click("Post Your Score!");
+        Assert.False(GameUtils.PlayerDetailsPosted);
+        Assert.Contains("Post Your Score!", Texts());
         Engine.Type(1, "  Ann  ");
         Engine.Step();
         Engine.Type(2, "ann@example.org");
@@ -76,16 +81,20 @@ public class WebServiceTests : GameTest
     }
 
     [Fact]
-    public void AScoreForAPlayerTheServiceNeverMetShowsTheError()
+    public void AScoreWithNoServiceOrForAPlayerTheServiceNeverMetShowsTheError()
     {
-        Serve();
         PlayerPrefs.SetString("PlayerName", "Bob");
         PlayerPrefs.SetString("PlayerDetailsPosted", "True");
         PlayerPrefs.SetInt("PlayerId", 99);
-        BetweenLevels();
-        Click("Post Your Score!");
-        Assert.Contains(Texts(), t => t.StartsWith("An error occurred posting your score."));
-        Assert.DoesNotContain("Post Your Score!", Texts());
+        for (int i = 0; i < 2; i++)
+        {
+            if (i == 1)
+                Serve();
+            BetweenLevels();
+            Click("Post Your Score!");
+            Assert.Contains(Texts(), t => t.StartsWith("An error occurred posting your score."));
+            Assert.DoesNotContain("Post Your Score!", Texts());
+        }
     }
 
     void CompleteAndPost(string name, int score)
@@ -102,6 +111,9 @@ public class WebServiceTests : GameTest
     public void TheCompletedScreenPostsTheFinalScoreAndRanksItAmongThePlayers()
     {
         Serve();
+        CompleteAndPost("   ", 4000);
+        Assert.False(GameUtils.PlayerDetailsPosted);
+        Assert.Contains("Post Your Score!", Texts());
         CompleteAndPost("Cy", 4000);
         Assert.Equal(1, GameUtils.PlayerId);
         Assert.Contains(Texts(), t => t.Contains("ranked\n #1\n") && t.EndsWith("Play again to beat your Score!"));

@@ -39,7 +39,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public enum KeyCode { Escape }
 
@@ -316,8 +316,15 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>A length and no samples.</summary>
     public class AudioClip : Object
     {
+        public float length { get; private set; }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+        }
     }
 
     public class Renderer : Component
@@ -329,10 +336,24 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1f;
+        public AudioClip clip;
+        bool paused;
 
         public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { isPlaying = true; paused = false; }
+        public void Pause() { paused = paused || isPlaying; isPlaying = false; }
+        public void UnPause() { isPlaying = isPlaying || paused; paused = false; }
+
+        /// <summary>Plays the clip from an object of its own at the point, removed once the clip has played.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject g = new GameObject("One shot audio");
+            g.transform.position = position;
+            AudioSource source = g.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Object.Destroy(g, clip.length);
+        }
     }
 }
