@@ -98,7 +98,7 @@ public static partial class Scenes
     {
         GameObject ship = Obj("Player", "Player");
         Controller_Player player = Add<Controller_Player>(ship);
-        // Drag stops the ship soon after the finger lifts; the mass keeps a push short.
+        // The script stops the ship when the finger lifts; drag stops it after a push, and the mass keeps a push short.
         Rigidbody body = Add<Rigidbody>(ship);
         body.mass = 20f;
         body.drag = 10f;
